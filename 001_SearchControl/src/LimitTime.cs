@@ -1,0 +1,326 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Timers;
+using System.IO;
+using System.Collections.ObjectModel;
+using Wesecoui.Encription;
+using System.ComponentModel;
+using System.Diagnostics;
+using Wesecoui;
+
+namespace Search_Control
+{
+    /// <summary>
+    /// Counts down one user's session time, saves it encrypted after every tick, and while no
+    /// session is running closes windows whose titles are not allowed.
+    /// </summary>
+    public class LimitTime
+    {
+
+        // variables holding the remaining time
+        private DateTime timer;
+        private int hr;
+        private int seg;
+        private int min;
+        private int mil;
+        // no class can acess only this class can acess
+        // Timer counts the remaining time down every second
+
+        private System.Timers.Timer timer1;
+
+        // Timer continuously closes not allowed processes every second
+        private System.Timers.Timer timer2;
+
+        RichTextBox rich;
+
+        readonly BackgroundWorker keepguialive = new BackgroundWorker();
+       
+        // any class can acess
+        public ObservableCollection<Users> users = new ObservableCollection<Users>();
+        ScreenShort scs;
+
+        readonly BackgroundWorker savetime = new BackgroundWorker();
+
+        int user;
+        Monitors m;
+        LockFiles FileLock;
+        // This function hooks up the background worker
+        // and starts the timer that closes not allowed programs
+        public void Init(LockFiles lf)
+        {
+            FileLock = lf;
+            this.keepguialive.DoWork += new DoWorkEventHandler(this.keepguialive_DoWork);
+            this.keepguialive.WorkerSupportsCancellation = true;
+            timer2 = new System.Timers.Timer(1000);
+            // Hook up timer elapsed event
+            timer2.Elapsed += new ElapsedEventHandler(OnTimedEvent2);
+            // Set to  raise event
+            timer2.Enabled = true;
+
+        }
+        // THis funcation are call while the session stops or the time is up
+        // store last user name with remainng time and zero
+        void LastUser(String user)
+        {
+            // The file is always overwritten with one encrypted line. The callers pass "name,0",
+            // so the last user is recorded with no time left.
+            try
+            {
+                RichTextBox rth = new RichTextBox();
+                AES esub = new AES();
+                rth.AppendText(esub.Encrypt(user, "YOUR_ENCRYPTION_KEY",256));
+                rth.SaveFile(Directory.GetCurrentDirectory() + @"/Wesecolu.hwsc", RichTextBoxStreamType.PlainText);
+
+            }
+            catch (Exception ex)
+            { }
+        }
+        // This timer works on every second from Init function
+        // and runs the keepguialive worker if it is not busy
+        private void OnTimedEvent2(object source, ElapsedEventArgs e)
+        {
+            // A tick is skipped while the previous scan is still running, so scans never overlap
+            // on the worker.
+            if (this.keepguialive.IsBusy != true)
+            {
+                this.keepguialive.RunWorkerAsync();
+            }
+        }
+        // This is timer start from the start funcation
+        // and it call at very 1 Seconds
+        // it decrements hr, min, seg and saves the remaining time
+        private void OnTimedEvent1(object source, ElapsedEventArgs e)
+        {
+            {
+
+                // Borrows a minute or an hour when the seconds reach zero. For example, 1:00:00
+                // becomes hr 0, min 59, seg 59, and seg-- below then gives 0:59:58.
+                if (seg == 0 && min > 0)
+                {
+                    min = min - 1;
+                    seg = 59;
+
+                }
+                else if (seg == 0 && min == 0 && hr > 0)
+                {
+                    seg = 59;
+                    min = 59;
+
+                    hr = hr - 1;
+                }
+
+                // This also runs right after a borrow. For example, 1:01:00 becomes min 0, seg 59,
+                // and then this gives hr 0, min 59.
+                if (min == 0 && hr > 0)
+                {
+                    min = 59;
+                    hr = hr - 1;
+
+                }
+
+
+                // If the previous save is still running, this tick is not written. The next save
+                // writes whatever hr, min and seg hold by then.
+                if (this.savetime.IsBusy != true)
+                {
+                    this.savetime.RunWorkerAsync();
+
+                }
+
+
+                // The check runs before seg-- so 0:0:0 ends the session instead of letting seg go
+                // to -1.
+                if (hr == 0 && min == 0 && seg == 0)
+                {
+                    timer1.Enabled = false;
+
+                    scs.Stop();
+
+                    m.Stop();
+
+                    try
+                    {
+                        // The catch covers an index that is out of range, so the restart below
+                        // still happens.
+                        LastUser(users[user].UserName + ",0");
+
+                    }catch(Exception ex)
+                    { }
+
+                    // This blocks the timer thread for two seconds before the message box and the
+                    // restart.
+                    System.Threading.Thread.Sleep(2000);
+                    MessageBox.Show("Time's Up");
+
+                    Application.Restart();
+                }
+
+
+                // Runs after the borrow checks, so seg is 59 here after a borrow and 58 is what
+                // gets saved on the next tick.
+                seg--;
+            }
+
+
+
+        }
+        /// <summary>
+        /// time must parse as a clock time, so the session is limited to under 24 hours. The
+        /// millisecond part is read but not counted down.
+        /// </summary>
+        public void start(string time, ObservableCollection<Users> u, int uno, ScreenShort ss,Monitors mm)
+        {
+            m = mm;
+            // timer.Hour,minute,second are initilized from the remaining time
+            users = u; user = uno;
+            scs = ss;
+            try
+            {
+                // The catch covers Init not having run, which leaves timer2 null.
+                timer2.Enabled = false;
+
+            }
+            catch (Exception ex) { }
+
+
+            rich = new RichTextBox();
+            timer = Convert.ToDateTime(time);
+            hr = timer.Hour;
+            min = timer.Minute;
+            seg = timer.Second;
+            mil = timer.Millisecond;
+
+            // The handler is added on every call, so calling start more than once runs
+            // savetime_DoWork once per call for each save.
+            this.savetime.DoWork += new DoWorkEventHandler(this.savetime_DoWork);
+            this.savetime.WorkerSupportsCancellation = true;
+
+
+            m.Start();
+            // Initilize Timer1 
+            timer1 = new System.Timers.Timer(1000);
+            // Hook up timer elapsed event
+            timer1.Elapsed += new ElapsedEventHandler(OnTimedEvent1);
+            // Set to  raise event
+            timer1.Enabled = true;
+
+        }
+        public void Stop()
+        {
+            // Stop remaing work save last user to file
+            FileLock.IsLockLAstUser = false;
+            // Releases the last-user file first so this write is not blocked by the lock this
+            // process holds on it.
+            LastUser(users[user].UserName + ",0");
+
+            Application.Restart();
+
+
+        }
+
+        // saves the remaining time of all users to file
+        private void savetime_DoWork(object sender, DoWorkEventArgs e)
+        {
+            
+            // Releases the hold on the last-user file before each save.
+            FileLock.IsLockLAstUser = false;
+
+            // variable to initilize
+            if (user >= 0)
+            {
+                try
+                {
+                    Users useruser;
+                    AES esub;
+                    RichTextBox rtbi;
+                    String s1 = "";
+                    users[user].RemainingTime = hr + ":" + min + ":" + seg;
+
+                    esub = new AES();
+                    rtbi = new RichTextBox();
+
+
+
+
+
+                    // Puts a new Users object at the same index and then removes the old one, now
+                    // at user + 1. The list keeps its order and its length.
+                    useruser = new Users { UserName = users[user].UserName, Password = users[user].Password, RemainingTime = hr + ":" + min + ":" + seg, AllowedTime = users[user].AllowedTime };
+                    users.Insert(user, useruser);
+                    users.RemoveAt(user + 1);
+
+                    
+                    foreach (Users ul in users)
+                    {
+                        // Each record is "name|password|remaining|allowed" and is encrypted
+                        // separately, one per line.
+                        s1 = ul.UserName + "|" + ul.Password + "|" + ul.RemainingTime + "|" + ul.AllowedTime;
+                        rtbi.AppendText(esub.Encrypt(s1, "YOUR_ENCRYPTION_KEY", 256) + "\n");
+                    }
+
+                    // Save to file
+                    rtbi.SaveFile(Directory.GetCurrentDirectory() + @"\Wesecol", RichTextBoxStreamType.PlainText);
+
+                }
+                catch (Exception ex)
+                { }
+
+            }
+            else
+            {
+
+                MsgBox m = new MsgBox("User Error");
+                m.ShowDialog();
+            }
+        }
+        private void keepguialive_DoWork(object sender, DoWorkEventArgs e)
+        {
+                     
+                                    
+                blockallbrowser();
+            
+
+        }
+        // Hide funcation are call with back ground worker
+        private void blockallbrowser()
+        {
+            try
+            {
+                Process[] arr;
+                arr = Process.GetProcesses();
+                foreach (Process pr in arr)
+                {
+
+                    // Only processes that have a main window with a non-empty title are checked.
+                    // Background processes are never closed.
+                    if (pr.MainWindowHandle.ToInt32() > 0 && pr.MainWindowTitle.ToString() != "")
+                    {
+                        // this funcation are allow to specify which process you are allow
+                        if (pr.MainWindowTitle.ToString().ToUpper().Contains("Windows Explorer".ToUpper())
+                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Microsoft Visual Studio 2013".ToUpper())
+                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Task Manager".ToUpper())
+                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Login".ToUpper())
+                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Search Control".ToUpper()))
+                        { }
+                        else
+                        {
+
+                            pr.Kill();
+
+                            // The loop stops after the first kill, so at most one window is closed
+                            // per second.
+                            break;
+                        }
+                    }
+
+
+
+
+                }
+            }
+            catch (Exception ex)
+            { }
+        }
+    }
+}

@@ -1,0 +1,321 @@
+using Microsoft.Win32;
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Wesecoui.Encription;
+namespace Search_Control
+{
+using Microsoft.Win32;
+using System;
+
+    /// <summary>
+    /// Switches the per-user Explorer RestrictRun/DisallowRun policies between this program's lock
+    /// and the saved user choice.
+    /// </summary>
+    public class LockApplicationsdisable
+    {
+
+
+        string strKeyExplorer;
+        string strKeyRestrictRun;
+        string strKeyDisallowRun;
+        string strSrcFile;
+        string assName;
+        bool Only = false; bool except = false;
+        RegistryKey keyExplorer;
+        RegistryKey keyRestrictRun;
+        RegistryKey keyDisallowRun;
+        System.Collections.Generic.List<Apps> lst;
+        LockFiles FileLock;
+        public void loadentry(LockFiles lf)
+        {
+            // Initilize Registry folder enviroment
+            FileLock = lf;
+            lst = new System.Collections.Generic.List<Apps>();
+            strKeyExplorer = @"Software\Microsoft\Windows\CurrentVersion\Policies\Explorer";
+            strKeyRestrictRun = @"Software\Microsoft\Windows\CurrentVersion\Policies\Explorer\RestrictRun";
+            strKeyDisallowRun = @"Software\Microsoft\Windows\CurrentVersion\Policies\Explorer\DisallowRun";
+            try
+            {
+                // Assigen enviroment variabel
+                keyExplorer = Registry.CurrentUser.OpenSubKey(strKeyExplorer, true);
+                // CreateSubKey opens these keys if they exist and creates them if they don't. The
+                // Explorer key is only opened, so if it is missing it stays null and the catch
+                // skips the rest.
+                keyRestrictRun = Registry.CurrentUser.CreateSubKey(strKeyRestrictRun, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                keyDisallowRun = Registry.CurrentUser.CreateSubKey(strKeyDisallowRun, RegistryKeyPermissionCheck.ReadWriteSubTree);
+
+
+
+              
+
+                System.Reflection.Assembly currentAssembly;
+                currentAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+                strSrcFile = currentAssembly.ManifestModule.FullyQualifiedName;
+
+                // assName is the last path segment, meaning the file name of this module.
+                string[] name = strSrcFile.Split('\\');
+                assName = name[name.Length - 1];
+
+                // A missing value reads as 2. 0 means only the listed apps may run (Only), and 1
+                // sets except.
+                int i = (int)keyExplorer.GetValue("RestrictRun", 2);
+                if (i == 0)
+                {
+                    Only = true;
+                   
+                }
+                if (i == 1)
+                {
+                except= true;
+                   
+                }
+                // first time whn you are not registory defalut value
+                if (i == 2)
+                {
+
+
+                    // On the first run the policy is written as Only mode before any lock is
+                    // applied.
+                    keyExplorer.SetValue("RestrictRun", 0, RegistryValueKind.DWord);
+                    keyExplorer.SetValue("DisallowRun", 1, RegistryValueKind.DWord);
+
+                  
+
+                }
+               
+
+
+
+            }
+            catch (Exception ex) { }
+            // This runs even if the registry setup threw, and it always ends in Lock().
+            RefreshList();
+        }
+
+        void Lock()
+        {
+
+            try
+            {
+                // Lock mode: RestrictRun is on, and the allowed list is rebuilt to hold just this
+                // program's three files.
+                keyExplorer.SetValue("RestrictRun", 1, RegistryValueKind.DWord);
+                try
+                {
+                    string[] names = keyRestrictRun.GetValueNames();
+                    foreach (string Name in names)
+                    {
+                        // An empty name is the key's default value, which is kept.
+                        if (Name != "")
+                        {
+                            keyRestrictRun.DeleteValue(Name);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                { }
+
+
+                // The value name is the full path and the data is the file name, the same layout
+                // BackToDefault writes.
+                keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Wesecoui.dll", "Wesecoui.dll", RegistryValueKind.String);
+                keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Search Control.exe", "Search Control.exe", RegistryValueKind.String);
+                keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Synerex.exe", "Synerex.exe", RegistryValueKind.String);
+
+                keyExplorer.SetValue("DisallowRun", 0, RegistryValueKind.DWord);
+
+            }
+            catch (Exception ex)
+            {
+            }
+        
+        // Locks the app-list file again after the registry changes, even if they failed.
+        FileLock.IsLockAppList = true;
+        
+        }
+
+        /// <summary>
+        /// Back the RestrictRun and DisallowRun to the default value as Windows
+        /// </summary>
+        public void UnLock()
+        {
+            try
+            {
+                // File layout: line 0 holds the encrypted "Only,except" flags, and each later line
+                // holds an encrypted "name,path".
+                if (System.IO.File.Exists(Directory.GetCurrentDirectory() + @"\Wesecoapr.hwsc"))
+                {
+                    RichTextBox rtb = new RichTextBox();
+                    rtb.LoadFile(Directory.GetCurrentDirectory() + @"\Wesecoapr.hwsc", RichTextBoxStreamType.PlainText);
+                    string r = rtb.Lines[0].ToString();
+                    AES n = new AES();
+                    // If the first line is empty, the flags read in loadentry stay in effect.
+                    if (r != "")
+                    {
+                        string[] op;
+                        string v = n.Decrypt(r, "YOUR_ENCRYPTION_KEY", 256);
+                        op = v.Split(',');
+                        // Values other than "true" or "false" leave the flag unchanged.
+                        if (op[0] == "true")
+                        {
+                            Only = true;                          
+
+                        }
+                        else if (op[0] == "false")
+
+                        {
+                            Only = false;
+                           
+                        }
+                        if (op[1] == "true")
+                        {
+                            except = true;
+
+                        }
+                        else if (op[1] == "false")
+
+                        {
+                            except = false;
+
+                        }
+
+
+                    }
+
+                    lst = new System.Collections.Generic.List<Apps>();
+
+                    lst.Clear();
+
+                    // Read application files
+                    for (int i = 1; i < rtb.Lines.Length; i++)
+                    {
+                        string v = rtb.Lines[i].ToString();
+                        if (v != "")
+                        {
+                            string r1 = n.Decrypt(v, "YOUR_ENCRYPTION_KEY", 256);
+                            string[] q = r1.Split(',');
+                            // A line without a comma makes q[1] throw. The outer catch then skips
+                            // BackToDefault.
+                            lst.Add(new Apps { name = q[0], path = q[1] });
+                        }
+
+                    }
+
+                    // The registry is only restored when the file exists. Otherwise the Lock()
+                    // settings stay in place.
+                    BackToDefault();
+
+                    // SetValue in Window registry
+
+
+
+                }
+            }
+            catch (Exception ex) { }
+            FileLock.IsLockAppList = true;
+        }
+
+        private void BackToDefault()
+        {
+            try
+            {
+
+                // on when user select only those program entered in lst are executacable
+                if (Only)
+                {
+                    Apps app;
+                    keyExplorer.SetValue("RestrictRun", 0, RegistryValueKind.DWord);
+                    keyExplorer.SetValue("DisallowRun", 1, RegistryValueKind.DWord);
+                    try
+                    {
+                        foreach (Apps app1 in lst)
+                        {
+                            app = app1;
+                            keyRestrictRun.SetValue(app.path, app.name, RegistryValueKind.String);
+                            keyDisallowRun.SetValue(app.path, app.name, RegistryValueKind.String);
+                            
+
+                        }
+                        // This program's own entries are removed after the saved list is written.
+                        // If the saved list held these paths, they are removed too.
+                        keyRestrictRun.DeleteValue(Directory.GetCurrentDirectory() + @"/Wesecoui.dll");
+                        keyRestrictRun.DeleteValue(Directory.GetCurrentDirectory() + @"/Search Control.exe");
+                        keyRestrictRun.DeleteValue(Directory.GetCurrentDirectory() + @"/Synerex.exe");
+                    }
+                    catch (Exception ex)
+                    { }
+
+                }
+
+
+
+                // when user select except, the own program and the entered apps are set
+
+                else if (except)
+                {
+
+
+
+                    // Unlike the Only branch, this program's three entries stay allowed next to
+                    // the listed apps.
+                    keyExplorer.SetValue("RestrictRun", 1, RegistryValueKind.DWord);
+                    keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Wesecoui.dll", "Wesecoui.dll", RegistryValueKind.String);
+                    keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Search Control.exe", "Search Control.exe", RegistryValueKind.String);
+                    keyRestrictRun.SetValue(Directory.GetCurrentDirectory() + @"/Synerex.exe", "Synerex.exe", RegistryValueKind.String);
+                   
+                    try
+                    {
+                       
+                        foreach (Apps app11 in lst)
+                        {
+                            Apps app;
+                            app = app11;
+                            
+
+                            keyRestrictRun.SetValue(app.path, app.name, RegistryValueKind.String);
+                            keyDisallowRun.SetValue(app.path, app.name, RegistryValueKind.String);
+
+                        }
+                    }
+                    catch (Exception ex) { }
+                    // The outer try has no finally, so an exception before this line leaves
+                    // DisallowRun as it was.
+                    keyExplorer.SetValue("DisallowRun", 0, RegistryValueKind.DWord);
+
+                }
+
+
+
+            }
+            catch (Exception ex)
+            {
+
+
+            }
+
+        }
+        void RefreshList()
+        {
+
+            try
+            {
+                // Captures whatever is in RestrictRun before Lock() clears it.
+                var names = keyRestrictRun.GetValueNames();
+                foreach (string Name in names)
+                {
+
+
+                    // The name is the value data up to its first dot, for example "app.exe" gives
+                    // "app".
+                    lst.Add(new Apps { name = keyRestrictRun.GetValue(Name).ToString().Split('.')[0], path = keyRestrictRun.GetValue(Name).ToString() });
+                }
+
+               
+            }
+            catch (Exception ex)
+            { }
+            Lock();
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using System.Threading;
+
+namespace Synerex
+{
+    /// <summary>
+    /// Runs the keep-alive loop for "Search Control" as a console process.
+    /// </summary>
+    class Program
+    {
+        static bool isruningmonitor = false;
+        static bool isrunningalive = false;
+        static KeepAlive k = new KeepAlive();
+
+        static void Main(string[] args)
+        {
+            // The marker file makes this run remove the file. Application.Exit does not end a
+            // console Main, so startup continues.
+            if (File.Exists(Directory.GetCurrentDirectory() + "/1.hwsc"))
+            {
+                File.Delete(Directory.GetCurrentDirectory() + "/1.hwsc");
+                Application.Exit();
+            }
+
+            Process[] pros = Process.GetProcessesByName("Synerex");
+            int c = pros.Length;
+            // The process count includes this process, so the keep-alive starts only when no other
+            // "Synerex" instance is running.
+            if (c < 2)
+            {
+                k.start();
+                while (true)
+                {
+                    Thread.Sleep(10);
+
+                    // ReadLine blocks. The loop never ends, even after "exit" is entered, so the
+                    // process keeps the timer alive until it is killed.
+                    if (Console.ReadLine() != "exit")
+                    {
+                        continue;
+                    }
+                }
+            }
+        }
+    }
+}
