@@ -8,6 +8,7 @@ using Wesecoui.Encription;
 using System.ComponentModel;
 using System.Diagnostics;
 using Wesecoui;
+using Synerex;
 
 namespace Search_Control
 {
@@ -94,8 +95,8 @@ namespace Search_Control
         {
             {
 
-                // Borrows a minute or an hour when the seconds reach zero. For example, 1:00:00
-                // becomes hr 0, min 59, seg 59, and seg-- below then gives 0:59:58.
+                // Takes one second off, borrowing a minute or an hour when the seconds are zero. For
+                // example, 1:01:00 becomes 1:00:59 and 1:00:00 becomes 0:59:59.
                 if (seg == 0 && min > 0)
                 {
                     min = min - 1;
@@ -109,14 +110,9 @@ namespace Search_Control
 
                     hr = hr - 1;
                 }
-
-                // This also runs right after a borrow. For example, 1:01:00 becomes min 0, seg 59,
-                // and then this gives hr 0, min 59.
-                if (min == 0 && hr > 0)
+                else if (seg > 0)
                 {
-                    min = 59;
-                    hr = hr - 1;
-
+                    seg--;
                 }
 
 
@@ -129,8 +125,7 @@ namespace Search_Control
                 }
 
 
-                // The check runs before seg-- so 0:0:0 ends the session instead of letting seg go
-                // to -1.
+                // 0:0:0 ends the session once it is saved.
                 if (hr == 0 && min == 0 && seg == 0)
                 {
                     timer1.Enabled = false;
@@ -155,11 +150,6 @@ namespace Search_Control
 
                     Application.Restart();
                 }
-
-
-                // Runs after the borrow checks, so seg is 59 here after a borrow and 58 is what
-                // gets saved on the next tick.
-                seg--;
             }
 
 
@@ -256,7 +246,7 @@ namespace Search_Control
                         // Each record is "name|password|remaining|allowed" and is encrypted
                         // separately, one per line.
                         s1 = ul.UserName + "|" + ul.Password + "|" + ul.RemainingTime + "|" + ul.AllowedTime;
-                        rtbi.AppendText(esub.Encrypt(s1, "YOUR_ENCRYPTION_KEY", 256) + "\n");
+                        rtbi.AppendText(esub.Encrypt(s1, "ENCRYPTION_KEY_PLACEHOLDER", 256) + "\n");
                     }
 
                     // Save to file
@@ -270,9 +260,15 @@ namespace Search_Control
             else
             {
 
-                MsgBox m = new MsgBox("User Error");
-                m.ShowDialog();
+                UserError();
             }
+        }
+
+        // Names the WPF window alone, as Mono can't compile a method that names a WPF type
+        private void UserError()
+        {
+            MsgBox m = new MsgBox("User Error");
+            m.ShowDialog();
         }
         private void keepguialive_DoWork(object sender, DoWorkEventArgs e)
         {

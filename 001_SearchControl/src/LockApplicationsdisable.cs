@@ -140,6 +140,8 @@ using System;
         /// </summary>
         public void UnLock()
         {
+            // Releases this process's own hold on the app-list file so it can be read.
+            FileLock.IsLockAppList = false;
             try
             {
                 // File layout: line 0 holds the encrypted "Only,except" flags, and each later line

@@ -17,12 +17,11 @@ namespace Synerex
 
         static void Main(string[] args)
         {
-            // The marker file makes this run remove the file. Application.Exit does not end a
-            // console Main, so startup continues.
+            // The marker file makes this run remove the file and end.
             if (File.Exists(Directory.GetCurrentDirectory() + "/1.hwsc"))
             {
                 File.Delete(Directory.GetCurrentDirectory() + "/1.hwsc");
-                Application.Exit();
+                return;
             }
 
             Process[] pros = Process.GetProcessesByName("Synerex");
@@ -36,12 +35,12 @@ namespace Synerex
                 {
                     Thread.Sleep(10);
 
-                    // ReadLine blocks. The loop never ends, even after "exit" is entered, so the
-                    // process keeps the timer alive until it is killed.
+                    // ReadLine blocks. Entering "exit" ends the loop and the program.
                     if (Console.ReadLine() != "exit")
                     {
                         continue;
                     }
+                    break;
                 }
             }
         }

@@ -15,9 +15,10 @@ namespace Wesecoui
         public UserManager()
         {
             InitializeComponent();
-            this.DataContext = this;
             users = new ObservableCollection<Users>();
             LoadUsers();
+            // Set once users is loaded, as the list's binding reads it when the context is set.
+            this.DataContext = this;
         }
         public ObservableCollection<Users> AllUser
         {
