@@ -18,7 +18,7 @@ namespace Tests
         public SearchControlTests()
         {
             Directory.SetCurrentDirectory(Work.Dir);
-            // Windows has the Explorer policies key; loadentry only opens it.
+            // An entry saved before the lock, which Lock clears.
             Registry.CurrentUser.CreateSubKey(Explorer + @"\RestrictRun").SetValue(@"C:\Games\game.exe", "game.exe");
         }
 
@@ -38,13 +38,17 @@ namespace Tests
         {
             new LockApplicationsdisable().loadentry(new LockFiles());
             AssertPolicy(1, 0, Own);
+            // A fresh profile has no Explorer policies key yet.
+            Registry.CurrentUser.DeleteSubKeyTree(Explorer);
+            new LockApplicationsdisable().loadentry(new LockFiles());
+            AssertPolicy(1, 0, Own);
         }
 
         [Fact]
         public void UnLock_with_Only_lets_just_the_saved_apps_run()
         {
             UnLock("true,false");
-            AssertPolicy(0, 1, new[] { @"C:\Windows\notepad.exe" });
+            AssertPolicy(1, 0, new[] { @"C:\Windows\notepad.exe" });
         }
 
         [Fact]
@@ -52,14 +56,18 @@ namespace Tests
         {
             UnLock("false,true");
             AssertPolicy(1, 0, Own.Concat(new[] { @"C:\Windows\notepad.exe" }));
+            // Lines that fail to decrypt or to split are skipped, the flags line too (except stays as
+            // loadentry read it); the rest of the list still applies.
+            UnLock("false", "not encrypted", new AES().Encrypt("notepad", "YOUR_ENCRYPTION_KEY", 256));
+            AssertPolicy(1, 0, Own.Concat(new[] { @"C:\Windows\notepad.exe" }));
         }
 
-        static void UnLock(string flags)
+        static void UnLock(string flags, params string[] badLines)
         {
             AES aes = new AES();
             LockFiles lf = new LockFiles();
             lf.IsLockAppList = false;
-            File.WriteAllLines(Work.File("Wesecoapr.hwsc"), new[] { aes.Encrypt(flags, "YOUR_ENCRYPTION_KEY", 256), aes.Encrypt(@"notepad,C:\Windows\notepad.exe", "YOUR_ENCRYPTION_KEY", 256) });
+            File.WriteAllLines(Work.File("Wesecoapr.hwsc"), new[] { aes.Encrypt(flags, "YOUR_ENCRYPTION_KEY", 256) }.Concat(badLines).Concat(new[] { aes.Encrypt(@"notepad,C:\Windows\notepad.exe", "YOUR_ENCRYPTION_KEY", 256) }));
             LockApplicationsdisable lad = new LockApplicationsdisable();
             lad.loadentry(lf);
             lad.UnLock();

@@ -251,6 +251,7 @@ namespace Search_Control
 
                     // Save to file
                     rtbi.SaveFile(Directory.GetCurrentDirectory() + @"\Wesecol", RichTextBoxStreamType.PlainText);
+                    rtbi.Dispose();
 
                 }
                 catch (Exception ex)

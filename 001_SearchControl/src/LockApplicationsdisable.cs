@@ -38,10 +38,9 @@ using System;
             try
             {
                 // Assigen enviroment variabel
-                keyExplorer = Registry.CurrentUser.OpenSubKey(strKeyExplorer, true);
-                // CreateSubKey opens these keys if they exist and creates them if they don't. The
-                // Explorer key is only opened, so if it is missing it stays null and the catch
-                // skips the rest.
+                keyExplorer = Registry.CurrentUser.CreateSubKey(strKeyExplorer, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                // CreateSubKey opens these keys if they exist and creates them if they don't, as a
+                // fresh profile has none of them.
                 keyRestrictRun = Registry.CurrentUser.CreateSubKey(strKeyRestrictRun, RegistryKeyPermissionCheck.ReadWriteSubTree);
                 keyDisallowRun = Registry.CurrentUser.CreateSubKey(strKeyDisallowRun, RegistryKeyPermissionCheck.ReadWriteSubTree);
 
@@ -57,8 +56,7 @@ using System;
                 string[] name = strSrcFile.Split('\\');
                 assName = name[name.Length - 1];
 
-                // A missing value reads as 2. 0 means only the listed apps may run (Only), and 1
-                // sets except.
+                // A missing value reads as 2. 0 sets Only, and 1 sets except.
                 int i = (int)keyExplorer.GetValue("RestrictRun", 2);
                 if (i == 0)
                 {
@@ -75,8 +73,8 @@ using System;
                 {
 
 
-                    // On the first run the policy is written as Only mode before any lock is
-                    // applied.
+                    // On the first run RestrictRun 0 and DisallowRun 1 are written before any lock
+                    // is applied.
                     keyExplorer.SetValue("RestrictRun", 0, RegistryValueKind.DWord);
                     keyExplorer.SetValue("DisallowRun", 1, RegistryValueKind.DWord);
 
@@ -150,37 +148,42 @@ using System;
                 {
                     RichTextBox rtb = new RichTextBox();
                     rtb.LoadFile(Directory.GetCurrentDirectory() + @"\Wesecoapr.hwsc", RichTextBoxStreamType.PlainText);
-                    string r = rtb.Lines[0].ToString();
+                    string r = rtb.Lines.Length > 0 ? rtb.Lines[0].ToString() : "";
                     AES n = new AES();
-                    // If the first line is empty, the flags read in loadentry stay in effect.
+                    // If the first line is empty or can't be read, the flags read in loadentry stay
+                    // in effect.
                     if (r != "")
                     {
-                        string[] op;
-                        string v = n.Decrypt(r, "YOUR_ENCRYPTION_KEY", 256);
-                        op = v.Split(',');
-                        // Values other than "true" or "false" leave the flag unchanged.
-                        if (op[0] == "true")
+                        try
                         {
-                            Only = true;                          
+                            string[] op;
+                            string v = n.Decrypt(r, "YOUR_ENCRYPTION_KEY", 256);
+                            op = v.Split(',');
+                            // Values other than "true" or "false" leave the flag unchanged.
+                            if (op[0] == "true")
+                            {
+                                Only = true;                          
 
-                        }
-                        else if (op[0] == "false")
+                            }
+                            else if (op[0] == "false")
 
-                        {
-                            Only = false;
+                            {
+                                Only = false;
                            
-                        }
-                        if (op[1] == "true")
-                        {
-                            except = true;
+                            }
+                            if (op[1] == "true")
+                            {
+                                except = true;
 
-                        }
-                        else if (op[1] == "false")
+                            }
+                            else if (op[1] == "false")
 
-                        {
-                            except = false;
+                            {
+                                except = false;
 
+                            }
                         }
+                        catch (Exception ex) { }
 
 
                     }
@@ -195,11 +198,14 @@ using System;
                         string v = rtb.Lines[i].ToString();
                         if (v != "")
                         {
-                            string r1 = n.Decrypt(v, "YOUR_ENCRYPTION_KEY", 256);
-                            string[] q = r1.Split(',');
-                            // A line without a comma makes q[1] throw. The outer catch then skips
-                            // BackToDefault.
-                            lst.Add(new Apps { name = q[0], path = q[1] });
+                            try
+                            {
+                                string r1 = n.Decrypt(v, "YOUR_ENCRYPTION_KEY", 256);
+                                string[] q = r1.Split(',');
+                                // A line that fails to decrypt, or has no comma, is skipped.
+                                lst.Add(new Apps { name = q[0], path = q[1] });
+                            }
+                            catch (Exception ex) { }
                         }
 
                     }
@@ -227,8 +233,8 @@ using System;
                 if (Only)
                 {
                     Apps app;
-                    keyExplorer.SetValue("RestrictRun", 0, RegistryValueKind.DWord);
-                    keyExplorer.SetValue("DisallowRun", 1, RegistryValueKind.DWord);
+                    keyExplorer.SetValue("RestrictRun", 1, RegistryValueKind.DWord);
+                    keyExplorer.SetValue("DisallowRun", 0, RegistryValueKind.DWord);
                     try
                     {
                         foreach (Apps app1 in lst)
