@@ -32,6 +32,8 @@ namespace Tests
             File.WriteAllLines(Work.File("words.hwsc"), new[] { aes.Encrypt("casino", "SECRET_PASSWORD_PLACEHOLDER", 256), "", aes.Encrypt("poker", "SECRET_PASSWORD_PLACEHOLDER", 256) });
             Monitors m = new Monitors();
             m.Start();
+            // A reload while the first load still runs is skipped.
+            m.ReloadWords();
             Work.Wait(() => Work.Field<ListBox>(m, "lbword").Items.Count == 2 && Work.Field<bool>(m, "FireFox"));
             m.Stop();
             Assert.Equal(new[] { false, true, true, false, false, true }, new[] { "IE", "Chrome", "FireFox", "Opera", "Safari", "WordBlockList" }.Select(b => Work.Field<bool>(m, b)));

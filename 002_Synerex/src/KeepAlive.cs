@@ -9,7 +9,7 @@ using System.Diagnostics;
 namespace Synerex
 {
     /// <summary>
-    /// Polls every 500 ms and relaunches "Search Control.exe" from the current directory whenever
+    /// Polls every 500 ms and relaunches "Search Control.exe" from this executable's folder whenever
     /// no process with that name is running.
     /// </summary>
     class KeepAlive
@@ -52,14 +52,16 @@ namespace Synerex
                 Process existingProcess = Process.GetProcessesByName("Search Control").FirstOrDefault();
                 if (existingProcess == null)
                 {
-                    // The path is based on the current working directory, not the executable's
-                    // folder, so the launch only works when both are the same.
-                    var mFileExists = File.Exists(System.IO.Directory.GetCurrentDirectory() + "\\Search Control.exe");
+                    // The program lies beside this executable and is started in that folder, where
+                    // its data files are, whatever the working directory of this process.
+                    var mFileExists = File.Exists(Application.StartupPath + "\\Search Control.exe");
                     if (mFileExists)
                     {
                         var p = new Process();
-                        p.StartInfo.FileName = Directory.GetCurrentDirectory() + "\\Search Control.exe";
+                        p.StartInfo.FileName = Application.StartupPath + "\\Search Control.exe";
+                        p.StartInfo.WorkingDirectory = Application.StartupPath;
                         p.Start();
+                        p.Dispose();
                     }
                 }
             }

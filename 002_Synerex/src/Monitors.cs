@@ -22,8 +22,8 @@ namespace Synerex
     {
         private string userName = "";
         /// <summary>
-        /// Set to 1 once the word list has finished loading. It is never reset, so it does not show
-        /// whether a later reload has finished.
+        /// Set to 1 once the word list has loaded without an error. It is never reset, so it does
+        /// not show whether a later reload has finished.
         /// </summary>
         public int cnt = 0;
 
@@ -104,15 +104,20 @@ namespace Synerex
         }
 
         /// <summary>
-        /// This adds the same handlers again on every call, so after n reloads LoadWords runs n + 1
-        /// times per start. It also throws if a load is still running.
+        /// Loads the word list again, once a call, with or without Start. A call while a load is
+        /// still running is skipped.
         /// </summary>
         public void ReloadWords()
         {
-            InitializeWords.DoWork += InitializeWords_DoWork;
-            InitializeWords.RunWorkerCompleted += InitializeWords_RunWorkerCompleted;
-            InitializeWords.WorkerSupportsCancellation = true;
-            InitializeWords.RunWorkerAsync();
+            if (!InitializeWords.IsBusy)
+            {
+                InitializeWords.DoWork -= InitializeWords_DoWork;
+                InitializeWords.RunWorkerCompleted -= InitializeWords_RunWorkerCompleted;
+                InitializeWords.DoWork += InitializeWords_DoWork;
+                InitializeWords.RunWorkerCompleted += InitializeWords_RunWorkerCompleted;
+                InitializeWords.WorkerSupportsCancellation = true;
+                InitializeWords.RunWorkerAsync();
+            }
         }
 
         private void Starttimer()
@@ -148,7 +153,10 @@ namespace Synerex
 
         void InitializeWords_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            cnt = 1;
+            if (e.Error == null)
+            {
+                cnt = 1;
+            }
         }
 
         /// <summary>
