@@ -74,7 +74,8 @@ namespace Wesecoui
                 }
                 catch (Exception)
                 {
-
+                    MsgBox msg = new MsgBox("Save Failed.");
+                    msg.ShowDialog();
                 }
             }
             else

@@ -103,7 +103,8 @@ namespace Wesecoui
             }
             catch (Exception)
             {
-
+                MsgBox ms = new MsgBox("Save Failed.");
+                ms.ShowDialog();
             }
         }
 
@@ -145,7 +146,8 @@ namespace Wesecoui
             }
             catch (Exception)
             {
-
+                MsgBox ms = new MsgBox("Save Failed.");
+                ms.ShowDialog();
             }
         }
 

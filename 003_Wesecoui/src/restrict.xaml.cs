@@ -24,10 +24,9 @@ namespace Wesecoui
         {
             try
             {
-                // OpenSubKey returns null when the Policies\System key does not exist; the
-                // following SetValue then throws and the catch swallows it, so nothing is written
-                // and no error is shown.
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\System", true);
+                // CreateSubKey opens the Policies\System key for writing, or creates it when it
+                // does not exist yet.
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\System");
                 // The string "1" is stored as a DWORD because of the explicit RegistryValueKind,
                 // so the value lands as the number 1 rather than text.
                 registryKey.SetValue("DisableTaskMgr", "1", RegistryValueKind.DWord);
@@ -57,9 +56,9 @@ namespace Wesecoui
         {
             try
             {
-                // Every handler below opens the Policies\Explorer key for writing; if that key is
-                // missing, the toggle silently has no effect.
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                // Every Checked handler below opens the Policies\Explorer key for writing, and
+                // creates it when it is missing.
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 registryKey.SetValue("NoControlPanel", "1", RegistryValueKind.DWord);
             }
             catch (Exception  )
@@ -83,7 +82,7 @@ namespace Wesecoui
         {
             try
             {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 registryKey.SetValue("NoViewContextMenu", "1", RegistryValueKind.DWord);
             }
             catch (Exception)
@@ -107,7 +106,7 @@ namespace Wesecoui
         {
             try
             {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 // 0xFF sets all eight low bits of the mask, one per drive type, so autorun is
                 // turned off for every drive type at once.
                 registryKey.SetValue("NoDriveTypeAutoRun", 0xFF, RegistryValueKind.DWord);
@@ -139,10 +138,10 @@ namespace Wesecoui
         {
             try
             {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 // The value name is written exactly as spelled here; the Unchecked handler must
                 // use the same name or the two will not pair up.
-                registryKey.SetValue("NoPersionalization", "1", RegistryValueKind.DWord);
+                registryKey.SetValue("NoPersonalization", "1", RegistryValueKind.DWord);
             }
             catch (Exception)
             {
@@ -154,7 +153,7 @@ namespace Wesecoui
             try
             {
                 RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
-                registryKey.SetValue("NoPersionalization", "0", RegistryValueKind.DWord);
+                registryKey.SetValue("NoPersonalization", "0", RegistryValueKind.DWord);
             }
             catch (Exception)
             {
@@ -165,7 +164,7 @@ namespace Wesecoui
         {
             try
             {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 registryKey.SetValue("NoDeletePrinter", "1",RegistryValueKind.DWord);
             }
             catch (Exception)
@@ -206,7 +205,7 @@ namespace Wesecoui
         {
             try
             {
-                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer", true);
+                RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Policies\\Explorer");
                 registryKey.SetValue("NoLowDiskSpaceChecks", "1", RegistryValueKind.DWord);
             }
             catch (Exception)
