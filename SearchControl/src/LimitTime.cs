@@ -199,7 +199,7 @@ namespace Search_Control
         public void Stop()
         {
             // Stop remaing work save last user to file
-            FileLock.IsLockLAstUser = false;
+            FileLock.IsLockLastUser = false;
             // Releases the last-user file first so this write is not blocked by the lock this
             // process holds on it.
             LastUser(users[user].UserName + ",0");
@@ -214,7 +214,7 @@ namespace Search_Control
         {
             
             // Releases the hold on the last-user file before each save.
-            FileLock.IsLockLAstUser = false;
+            FileLock.IsLockLastUser = false;
 
             // variable to initilize
             if (user >= 0)

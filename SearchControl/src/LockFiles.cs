@@ -138,7 +138,7 @@ namespace Search_Control
                 else if (value == false)
                 {
 
-                    UnlockSEttings();
+                    UnlockSettings();
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace Search_Control
                 }
             }
         }
-        public bool IsLockNoification
+        public bool IsLockNotification
         {
             set
             {
@@ -184,12 +184,12 @@ namespace Search_Control
                 else if (value == false)
                 {
 
-                    UnlockNoification();
+                    UnlockNotification();
                 }
             }
         }
 
-        public bool IsLockLAstUser
+        public bool IsLockLastUser
         {
             set
             {
@@ -276,7 +276,7 @@ namespace Search_Control
             { }
         }
 
-        private void UnLockSchadule()
+        private void UnLockSchedule()
         {
             try
             {
@@ -324,7 +324,7 @@ namespace Search_Control
                 { }
             }
         }
-        private void UnlockSEttings()
+        private void UnlockSettings()
         {
             try
             {
@@ -401,7 +401,7 @@ namespace Search_Control
                 { }
             }
         }
-        private void UnlockNoification()
+        private void UnlockNotification()
         {
             try
             {
