@@ -90,14 +90,14 @@ namespace Tests
             Assert.Equal("1:0:29", Tick(1, 0, 30));
         }
 
-        static string Tick(int hr, int min, int seg)
+        static string Tick(int hr, int min, int sec)
         {
             LimitTime lt = new LimitTime();
             typeof(LimitTime).GetField("hr", Work.Private).SetValue(lt, hr);
             typeof(LimitTime).GetField("min", Work.Private).SetValue(lt, min);
-            typeof(LimitTime).GetField("seg", Work.Private).SetValue(lt, seg);
+            typeof(LimitTime).GetField("sec", Work.Private).SetValue(lt, sec);
             typeof(LimitTime).GetMethod("OnTimedEvent1", Work.Private).Invoke(lt, new object[] { null, null });
-            return Work.Field<int>(lt, "hr") + ":" + Work.Field<int>(lt, "min") + ":" + Work.Field<int>(lt, "seg");
+            return Work.Field<int>(lt, "hr") + ":" + Work.Field<int>(lt, "min") + ":" + Work.Field<int>(lt, "sec");
         }
 
         [Fact]
@@ -115,7 +115,7 @@ namespace Tests
             typeof(Login).GetMethod("btnlogin_Click", Work.Private).Invoke(login, new object[] { null, EventArgs.Empty });
             Work.Wait(() => ReadUsers().Contains("kid|pw|0:59:59|1:0:0"));
             Work.Field<System.Timers.Timer>(lt, "timer1").Enabled = false;
-            Work.Field<Monitors>(lt, "m").Stop();
+            Work.Field<Monitors>(lt, "monitors").Stop();
             Work.Field<ScreenShort>(lt, "scs").Stop();
             Assert.Equal(new[] { "kid|pw|0:59:59|1:0:0", "mum|pw2|0:30:0|0:30:0" }, ReadUsers());
             Assert.NotEmpty(Directory.GetFiles(Work.Dir, "Screen_*.png"));

@@ -20,9 +20,9 @@ namespace Search_Control
     {
 
         // variables holding the remaining time
-        private DateTime timer;
+        private DateTime remaining;
         private int hr;
-        private int seg;
+        private int sec;
         private int min;
         private int mil;
         // no class can acess only this class can acess
@@ -35,7 +35,7 @@ namespace Search_Control
 
         RichTextBox rich;
 
-        readonly BackgroundWorker keepguialive = new BackgroundWorker();
+        readonly BackgroundWorker closeWindows = new BackgroundWorker();
        
         // any class can acess
         public ObservableCollection<Users> users = new ObservableCollection<Users>();
@@ -44,15 +44,15 @@ namespace Search_Control
         readonly BackgroundWorker savetime = new BackgroundWorker();
 
         int user;
-        Monitors m;
+        Monitors monitors;
         LockFiles FileLock;
         // This function hooks up the background worker
         // and starts the timer that closes not allowed programs
         public void Init(LockFiles lf)
         {
             FileLock = lf;
-            this.keepguialive.DoWork += new DoWorkEventHandler(this.keepguialive_DoWork);
-            this.keepguialive.WorkerSupportsCancellation = true;
+            this.closeWindows.DoWork += new DoWorkEventHandler(this.closeWindows_DoWork);
+            this.closeWindows.WorkerSupportsCancellation = true;
             timer2 = new System.Timers.Timer(1000);
             // Hook up timer elapsed event
             timer2.Elapsed += new ElapsedEventHandler(OnTimedEvent2);
@@ -68,56 +68,56 @@ namespace Search_Control
             // so the last user is recorded with no time left.
             try
             {
-                RichTextBox rth = new RichTextBox();
-                AES esub = new AES();
-                rth.AppendText(esub.Encrypt(user, "YOUR_ENCRYPTION_KEY",256));
-                rth.SaveFile(Directory.GetCurrentDirectory() + @"/Wesecolu.hwsc", RichTextBoxStreamType.PlainText);
+                RichTextBox rtb = new RichTextBox();
+                AES aes = new AES();
+                rtb.AppendText(aes.Encrypt(user, "YOUR_ENCRYPTION_KEY",256));
+                rtb.SaveFile(Directory.GetCurrentDirectory() + @"/Wesecolu.hwsc", RichTextBoxStreamType.PlainText);
 
             }
             catch (Exception ex)
             { }
         }
         // This timer works on every second from Init function
-        // and runs the keepguialive worker if it is not busy
+        // and runs the closeWindows worker if it is not busy
         private void OnTimedEvent2(object source, ElapsedEventArgs e)
         {
             // A tick is skipped while the previous scan is still running, so scans never overlap
             // on the worker.
-            if (this.keepguialive.IsBusy != true)
+            if (this.closeWindows.IsBusy != true)
             {
-                this.keepguialive.RunWorkerAsync();
+                this.closeWindows.RunWorkerAsync();
             }
         }
         // This is timer start from the start funcation
         // and it call at very 1 Seconds
-        // it decrements hr, min, seg and saves the remaining time
+        // it decrements hr, min, sec and saves the remaining time
         private void OnTimedEvent1(object source, ElapsedEventArgs e)
         {
             {
 
                 // Takes one second off, borrowing a minute or an hour when the seconds are zero. For
                 // example, 1:01:00 becomes 1:00:59 and 1:00:00 becomes 0:59:59.
-                if (seg == 0 && min > 0)
+                if (sec == 0 && min > 0)
                 {
                     min = min - 1;
-                    seg = 59;
+                    sec = 59;
 
                 }
-                else if (seg == 0 && min == 0 && hr > 0)
+                else if (sec == 0 && min == 0 && hr > 0)
                 {
-                    seg = 59;
+                    sec = 59;
                     min = 59;
 
                     hr = hr - 1;
                 }
-                else if (seg > 0)
+                else if (sec > 0)
                 {
-                    seg--;
+                    sec--;
                 }
 
 
                 // If the previous save is still running, this tick is not written. The next save
-                // writes whatever hr, min and seg hold by then.
+                // writes whatever hr, min and sec hold by then.
                 if (this.savetime.IsBusy != true)
                 {
                     this.savetime.RunWorkerAsync();
@@ -126,13 +126,13 @@ namespace Search_Control
 
 
                 // 0:0:0 ends the session once it is saved.
-                if (hr == 0 && min == 0 && seg == 0)
+                if (hr == 0 && min == 0 && sec == 0)
                 {
                     timer1.Enabled = false;
 
                     scs.Stop();
 
-                    m.Stop();
+                    monitors.Stop();
 
                     try
                     {
@@ -161,8 +161,8 @@ namespace Search_Control
         /// </summary>
         public void start(string time, ObservableCollection<Users> u, int uno, ScreenShort ss,Monitors mm)
         {
-            m = mm;
-            // timer.Hour,minute,second are initilized from the remaining time
+            monitors = mm;
+            // hr, min and sec are initilized from the remaining time
             users = u; user = uno;
             scs = ss;
             try
@@ -175,11 +175,11 @@ namespace Search_Control
 
 
             rich = new RichTextBox();
-            timer = Convert.ToDateTime(time);
-            hr = timer.Hour;
-            min = timer.Minute;
-            seg = timer.Second;
-            mil = timer.Millisecond;
+            remaining = Convert.ToDateTime(time);
+            hr = remaining.Hour;
+            min = remaining.Minute;
+            sec = remaining.Second;
+            mil = remaining.Millisecond;
 
             // The handler is added on every call, so calling start more than once runs
             // savetime_DoWork once per call for each save.
@@ -187,7 +187,7 @@ namespace Search_Control
             this.savetime.WorkerSupportsCancellation = true;
 
 
-            m.Start();
+            monitors.Start();
             // Initilize Timer1 
             timer1 = new System.Timers.Timer(1000);
             // Hook up timer elapsed event
@@ -221,14 +221,11 @@ namespace Search_Control
             {
                 try
                 {
-                    Users useruser;
-                    AES esub;
-                    RichTextBox rtbi;
                     String s1 = "";
-                    users[user].RemainingTime = hr + ":" + min + ":" + seg;
+                    users[user].RemainingTime = hr + ":" + min + ":" + sec;
 
-                    esub = new AES();
-                    rtbi = new RichTextBox();
+                    AES aes = new AES();
+                    RichTextBox rtb = new RichTextBox();
 
 
 
@@ -236,8 +233,8 @@ namespace Search_Control
 
                     // Puts a new Users object at the same index and then removes the old one, now
                     // at user + 1. The list keeps its order and its length.
-                    useruser = new Users { UserName = users[user].UserName, Password = users[user].Password, RemainingTime = hr + ":" + min + ":" + seg, AllowedTime = users[user].AllowedTime };
-                    users.Insert(user, useruser);
+                    Users updated = new Users { UserName = users[user].UserName, Password = users[user].Password, RemainingTime = hr + ":" + min + ":" + sec, AllowedTime = users[user].AllowedTime };
+                    users.Insert(user, updated);
                     users.RemoveAt(user + 1);
 
                     
@@ -246,12 +243,12 @@ namespace Search_Control
                         // Each record is "name|password|remaining|allowed" and is encrypted
                         // separately, one per line.
                         s1 = ul.UserName + "|" + ul.Password + "|" + ul.RemainingTime + "|" + ul.AllowedTime;
-                        rtbi.AppendText(esub.Encrypt(s1, "ENCRYPTION_KEY_PLACEHOLDER", 256) + "\n");
+                        rtb.AppendText(aes.Encrypt(s1, "ENCRYPTION_KEY_PLACEHOLDER", 256) + "\n");
                     }
 
                     // Save to file
-                    rtbi.SaveFile(Directory.GetCurrentDirectory() + @"\Wesecol", RichTextBoxStreamType.PlainText);
-                    rtbi.Dispose();
+                    rtb.SaveFile(Directory.GetCurrentDirectory() + @"\Wesecol", RichTextBoxStreamType.PlainText);
+                    rtb.Dispose();
 
                 }
                 catch (Exception ex)
@@ -271,34 +268,32 @@ namespace Search_Control
             MsgBox m = new MsgBox("User Error");
             m.ShowDialog();
         }
-        private void keepguialive_DoWork(object sender, DoWorkEventArgs e)
+        private void closeWindows_DoWork(object sender, DoWorkEventArgs e)
         {
                      
                                     
-                blockallbrowser();
+                CloseNotAllowedWindows();
             
 
         }
-        // Hide funcation are call with back ground worker
-        private void blockallbrowser()
+        // Called by the closeWindows worker
+        private void CloseNotAllowedWindows()
         {
             try
             {
-                Process[] arr;
-                arr = Process.GetProcesses();
-                foreach (Process pr in arr)
+                foreach (Process pr in Process.GetProcesses())
                 {
 
                     // Only processes that have a main window with a non-empty title are checked.
                     // Background processes are never closed.
-                    if (pr.MainWindowHandle.ToInt32() > 0 && pr.MainWindowTitle.ToString() != "")
+                    if (pr.MainWindowHandle.ToInt32() > 0 && pr.MainWindowTitle != "")
                     {
                         // this funcation are allow to specify which process you are allow
-                        if (pr.MainWindowTitle.ToString().ToUpper().Contains("Windows Explorer".ToUpper())
-                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Microsoft Visual Studio 2013".ToUpper())
-                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Task Manager".ToUpper())
-                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Login".ToUpper())
-                            | pr.MainWindowTitle.ToString().ToUpper().Contains("Search Control".ToUpper()))
+                        if (pr.MainWindowTitle.ToUpper().Contains("Windows Explorer".ToUpper())
+                            | pr.MainWindowTitle.ToUpper().Contains("Microsoft Visual Studio 2013".ToUpper())
+                            | pr.MainWindowTitle.ToUpper().Contains("Task Manager".ToUpper())
+                            | pr.MainWindowTitle.ToUpper().Contains("Login".ToUpper())
+                            | pr.MainWindowTitle.ToUpper().Contains("Search Control".ToUpper()))
                         { }
                         else
                         {
