@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using Wesecoui.Encription;
 namespace Search_Control
 {
-using Microsoft.Win32;
-using System;
-
     /// <summary>
     /// Switches the per-user Explorer RestrictRun/DisallowRun policies between this program's lock
     /// and the saved user choice.
@@ -48,9 +45,7 @@ using System;
 
               
 
-                System.Reflection.Assembly currentAssembly;
-                currentAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-                strSrcFile = currentAssembly.ManifestModule.FullyQualifiedName;
+                strSrcFile = System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.FullyQualifiedName;
 
                 // assName is the last path segment, meaning the file name of this module.
                 string[] name = strSrcFile.Split('\\');
@@ -148,17 +143,15 @@ using System;
                 {
                     RichTextBox rtb = new RichTextBox();
                     rtb.LoadFile(Directory.GetCurrentDirectory() + @"\Wesecoapr.hwsc", RichTextBoxStreamType.PlainText);
-                    string r = rtb.Lines.Length > 0 ? rtb.Lines[0].ToString() : "";
-                    AES n = new AES();
+                    string r = rtb.Lines.Length > 0 ? rtb.Lines[0] : "";
+                    AES aes = new AES();
                     // If the first line is empty or can't be read, the flags read in loadentry stay
                     // in effect.
                     if (r != "")
                     {
                         try
                         {
-                            string[] op;
-                            string v = n.Decrypt(r, "YOUR_ENCRYPTION_KEY", 256);
-                            op = v.Split(',');
+                            string[] op = aes.Decrypt(r, "YOUR_ENCRYPTION_KEY", 256).Split(',');
                             // Values other than "true" or "false" leave the flag unchanged.
                             if (op[0] == "true")
                             {
@@ -190,18 +183,15 @@ using System;
 
                     lst = new System.Collections.Generic.List<Apps>();
 
-                    lst.Clear();
-
                     // Read application files
                     for (int i = 1; i < rtb.Lines.Length; i++)
                     {
-                        string v = rtb.Lines[i].ToString();
+                        string v = rtb.Lines[i];
                         if (v != "")
                         {
                             try
                             {
-                                string r1 = n.Decrypt(v, "YOUR_ENCRYPTION_KEY", 256);
-                                string[] q = r1.Split(',');
+                                string[] q = aes.Decrypt(v, "YOUR_ENCRYPTION_KEY", 256).Split(',');
                                 // A line that fails to decrypt, or has no comma, is skipped.
                                 lst.Add(new Apps { name = q[0], path = q[1] });
                             }
@@ -232,14 +222,12 @@ using System;
                 // on when user select only those program entered in lst are executacable
                 if (Only)
                 {
-                    Apps app;
                     keyExplorer.SetValue("RestrictRun", 1, RegistryValueKind.DWord);
                     keyExplorer.SetValue("DisallowRun", 0, RegistryValueKind.DWord);
                     try
                     {
-                        foreach (Apps app1 in lst)
+                        foreach (Apps app in lst)
                         {
-                            app = app1;
                             keyRestrictRun.SetValue(app.path, app.name, RegistryValueKind.String);
                             keyDisallowRun.SetValue(app.path, app.name, RegistryValueKind.String);
                             
@@ -275,10 +263,8 @@ using System;
                     try
                     {
                        
-                        foreach (Apps app11 in lst)
+                        foreach (Apps app in lst)
                         {
-                            Apps app;
-                            app = app11;
                             
 
                             keyRestrictRun.SetValue(app.path, app.name, RegistryValueKind.String);
