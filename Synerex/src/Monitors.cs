@@ -176,11 +176,11 @@ namespace Synerex
                 // RichTextBox is used only to read and write the files as plain text.
                 richTextBox.LoadFile(fpath, RichTextBoxStreamType.PlainText);
                 var d = VellafenEncription.Decript(richTextBox.Text, aes.Encrypt("SECRET_SEED_PLACEHOLDER", "SECRET_PASSWORD_PLACEHOLDER", 256));
-                if ((d).ElementAt(0).ToString() == "1")
+                if (d.ElementAt(0).ToString() == "1")
                 {
                     WordAllowList = true;
                 }
-                else if ((d).ElementAt(0).ToString() == "2")
+                else if (d.ElementAt(0).ToString() == "2")
                 {
                     WordBlockList = true;
                 }
@@ -217,47 +217,47 @@ namespace Synerex
                 var d = VellafenEncription.Decript(richTextBox.Text, aes.Encrypt("SECRET_SEED_PLACEHOLDER", "SECRET_PASSWORD_PLACEHOLDER", 256));
                 // Fewer than five characters makes ElementAt throw. That exception ends the
                 // worker, so only the flags read before it keep their values.
-                if ((d).ElementAt(0).ToString() == "1")
+                if (d.ElementAt(0).ToString() == "1")
                 {
                     IE = true;
                 }
-                else if ((d).ElementAt(0).ToString() == "0")
+                else if (d.ElementAt(0).ToString() == "0")
                 {
                     IE = false;
                 }
 
-                if ((d).ElementAt(1).ToString() == "1")
+                if (d.ElementAt(1).ToString() == "1")
                 {
                     Chrome = true;
                 }
-                else if ((d).ElementAt(1).ToString() == "0")
+                else if (d.ElementAt(1).ToString() == "0")
                 {
                     Chrome = false;
                 }
 
-                if ((d).ElementAt(2).ToString() == "1")
+                if (d.ElementAt(2).ToString() == "1")
                 {
                     FireFox = true;
                 }
-                else if ((d).ElementAt(2).ToString() == "0")
+                else if (d.ElementAt(2).ToString() == "0")
                 {
                     FireFox = false;
                 }
 
-                if ((d).ElementAt(3).ToString() == "1")
+                if (d.ElementAt(3).ToString() == "1")
                 {
                     Opera = true;
                 }
-                else if ((d).ElementAt(3).ToString() == "0")
+                else if (d.ElementAt(3).ToString() == "0")
                 {
                     Opera = false;
                 }
 
-                if ((d).ElementAt(4).ToString() == "1")
+                if (d.ElementAt(4).ToString() == "1")
                 {
                     Safari = true;
                 }
-                else if ((d).ElementAt(4).ToString() == "0")
+                else if (d.ElementAt(4).ToString() == "0")
                 {
                     Safari = false;
                 }
@@ -286,47 +286,47 @@ namespace Synerex
                     richTextBox.Clear();
                     richTextBox.LoadFile(fpath, RichTextBoxStreamType.PlainText);
                     var d = VellafenEncription.Decript(richTextBox.Text, aes.Encrypt("SECRET_SEED_PLACEHOLDER", "SECRET_PASSWORD_PLACEHOLDER", 256));
-                    if ((d).ElementAt(0).ToString() == "1")
+                    if (d.ElementAt(0).ToString() == "1")
                     {
                         IE = true;
                     }
-                    else if ((d).ElementAt(0).ToString() == "0")
+                    else if (d.ElementAt(0).ToString() == "0")
                     {
                         IE = false;
                     }
 
-                    if ((d).ElementAt(1).ToString() == "1")
+                    if (d.ElementAt(1).ToString() == "1")
                     {
                         Chrome = true;
                     }
-                    else if ((d).ElementAt(1).ToString() == "0")
+                    else if (d.ElementAt(1).ToString() == "0")
                     {
                         Chrome = false;
                     }
 
-                    if ((d).ElementAt(2).ToString() == "1")
+                    if (d.ElementAt(2).ToString() == "1")
                     {
                         FireFox = true;
                     }
-                    else if ((d).ElementAt(2).ToString() == "0")
+                    else if (d.ElementAt(2).ToString() == "0")
                     {
                         FireFox = false;
                     }
 
-                    if ((d).ElementAt(3).ToString() == "1")
+                    if (d.ElementAt(3).ToString() == "1")
                     {
                         Opera = true;
                     }
-                    else if ((d).ElementAt(3).ToString() == "0")
+                    else if (d.ElementAt(3).ToString() == "0")
                     {
                         Opera = false;
                     }
 
-                    if ((d).ElementAt(4).ToString() == "1")
+                    if (d.ElementAt(4).ToString() == "1")
                     {
                         Safari = true;
                     }
-                    else if ((d).ElementAt(4).ToString() == "0")
+                    else if (d.ElementAt(4).ToString() == "0")
                     {
                         Safari = false;
                     }
@@ -369,7 +369,6 @@ namespace Synerex
                 }
             }
 
-            string t = string.Empty;
             // The list is cleared before refilling, so a reload replaces the old words. Checks
             // running at the same time can see a partial list.
             lbword.Items.Clear();
@@ -392,7 +391,7 @@ namespace Synerex
         /// </summary>
         void OnTimedEvent1(Object source, ElapsedEventArgs e)
         {
-            VerifyAndRunRestrector();
+            VerifyAndRunRestrictors();
         }
 
         void OnTimedEvent(Object source, ElapsedEventArgs e)
@@ -461,17 +460,13 @@ namespace Synerex
         /// Only the first iexplore process with a non-empty main window title is checked, and only
         /// that one window title.
         /// </summary>
-        private void RestrictInternetExplore()
+        private void RestrictInternetExplorer()
         {
             try
             {
                 Process[] pros = Process.GetProcessesByName("iexplore");
-
-                List<string> prolist = new List<string>();
                 IntPtr mainwindohandle = IntPtr.Zero;
                 int wid = 0;
-                // iii and i are not used in this method. The check runs exactly once.
-                int iii = pros.Length - 1;
 
                 foreach (var p in pros)
                 {
@@ -482,24 +477,21 @@ namespace Synerex
                         break;
                     }
                 }
-                int i = 1;
+                // If no process had a titled window, wid stays 0 and GetProcessById throws.
+                // The catch below then ends the pass quietly.
+                string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Windows Internet Explorer", "");
+                foreach (string ss in lbword.Items)
                 {
-                    // If no process had a titled window, wid stays 0 and GetProcessById throws.
-                    // The catch below then ends the pass quietly.
-                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Windows Internet Explorer", "");
-                    foreach (string ss in lbword.Items)
+                    // This is a case-insensitive substring match. An empty word matches every
+                    // title.
+                    if (mname.ToUpper().Contains(ss.ToUpper()))
                     {
-                        // This is a case-insensitive substring match. An empty word matches every
-                        // title.
-                        if (mname.ToUpper().Contains(ss.ToUpper()))
-                        {
-                            SetForegroundWindow(mainwindohandle);
-                            // Ctrl+W goes to whichever window has focus when SendWait runs. If
-                            // SetForegroundWindow did not take effect, another window receives it.
-                            SendKeys.SendWait("^{w}");
-                            // One match is enough, so the rest of the word list is skipped.
-                            break;
-                        }
+                        SetForegroundWindow(mainwindohandle);
+                        // Ctrl+W goes to whichever window has focus when SendWait runs. If
+                        // SetForegroundWindow did not take effect, another window receives it.
+                        SendKeys.SendWait("^{w}");
+                        // One match is enough, so the rest of the word list is skipped.
+                        break;
                     }
                 }
             }
@@ -521,12 +513,11 @@ namespace Synerex
                 // Chrome runs many processes, but usually only one of them reports a main window
                 // title. That is the only window checked.
                 Process[] pros = Process.GetProcessesByName("chrome");
-                List<string> prolist = new List<string>();
                 IntPtr mainwindohandle = IntPtr.Zero;
                 int wid = 0;
                 // The loop runs pros.Length - 2 times and re-reads the same title each time, so a
                 // window whose title still matches can get Ctrl+W several times in one pass.
-                int iii = pros.Length - 2;
+                int passes = pros.Length - 2;
                 foreach (var p in pros)
                 {
                     if (p.MainWindowTitle.Length > 0)
@@ -536,10 +527,9 @@ namespace Synerex
                         break;
                     }
                 }
-                for (int i = 1; i <= iii; i++)
+                for (int i = 1; i <= passes; i++)
                 {
-                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace("- Google Chrome", ""); ;
-                    prolist.Add(mname);
+                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace("- Google Chrome", "");
                     foreach (string ss in lbword.Items)
                     {
                         // There is no break, so every matching word sends another Ctrl+W.
@@ -560,12 +550,11 @@ namespace Synerex
             try
             {
                 Process[] pros = Process.GetProcessesByName("firefox");
-                List<string> prolist = new List<string>();
                 IntPtr mainwindohandle = IntPtr.Zero;
                 int wid = 0;
                 // The loop count equals the process count. For example, 4 firefox processes with
                 // one matching word send up to 4 Ctrl+W presses to the same window.
-                int iii = pros.Length;
+                int passes = pros.Length;
                 foreach (var p in pros)
                 {
                     if (p.MainWindowTitle.Length > 0)
@@ -575,10 +564,9 @@ namespace Synerex
                         break;
                     }
                 }
-                for (int i = 1; i <= iii; i++)
+                for (int i = 1; i <= passes; i++)
                 {
-                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Mozilla Firefox", ""); ;
-                    prolist.Add(mname);
+                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Mozilla Firefox", "");
                     foreach (string ss in lbword.Items)
                     {
                         if (mname.ToUpper().Contains(ss.ToUpper()))
@@ -598,12 +586,11 @@ namespace Synerex
             try
             {
                 Process[] pros = Process.GetProcessesByName("opera");
-                List<string> prolist = new List<string>();
                 IntPtr mainwindohandle = IntPtr.Zero;
                 int wid = 0;
                 // The same repeat-per-process behaviour applies here. The title is re-read on each
                 // pass, so a page that closed stops matching.
-                int iii = pros.Length;
+                int passes = pros.Length;
                 foreach (var p in pros)
                 {
                     if (p.MainWindowTitle.Length > 0)
@@ -613,10 +600,9 @@ namespace Synerex
                         break;
                     }
                 }
-                for (int i = 1; i <= iii; i++)
+                for (int i = 1; i <= passes; i++)
                 {
-                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Opera", ""); ;
-                    prolist.Add(mname);
+                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Opera", "");
                     foreach (string ss in lbword.Items)
                     {
                         if (mname.ToUpper().Contains(ss.ToUpper()))
@@ -637,12 +623,11 @@ namespace Synerex
             try
             {
                 Process[] pros = Process.GetProcessesByName("safari");
-                List<string> prolist = new List<string>();
                 IntPtr mainwindohandle = IntPtr.Zero;
                 int wid = 0;
                 // The same repeat-per-process behaviour applies here. If the process list is
                 // empty, wid stays 0 and nothing is sent.
-                int iii = pros.Length;
+                int passes = pros.Length;
                 foreach (var p in pros)
                 {
                     if (p.MainWindowTitle.Length > 0)
@@ -652,10 +637,9 @@ namespace Synerex
                         break;
                     }
                 }
-                for (int i = 1; i <= iii; i++)
+                for (int i = 1; i <= passes; i++)
                 {
-                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Safari", ""); ;
-                    prolist.Add(mname);
+                    string mname = Process.GetProcessById(wid).MainWindowTitle.Replace(" - Safari", "");
                     foreach (string ss in lbword.Items)
                     {
                         if (mname.ToUpper().Contains(ss.ToUpper()))
@@ -675,7 +659,7 @@ namespace Synerex
         /// Each browser has its own worker. A slow browser check does not delay the others, and a
         /// busy worker skips this tick.
         /// </summary>
-        private void VerifyAndRunRestrector()
+        private void VerifyAndRunRestrictors()
         {
             if (IE)
             {
@@ -716,7 +700,7 @@ namespace Synerex
 
         private void ie_DoWork(object sender, DoWorkEventArgs e)
         {
-            RestrictInternetExplore();
+            RestrictInternetExplorer();
         }
 
         private void ie_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
