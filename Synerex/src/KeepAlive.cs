@@ -54,8 +54,7 @@ namespace Synerex
                 {
                     // The program lies beside this executable and is started in that folder, where
                     // its data files are, whatever the working directory of this process.
-                    var mFileExists = File.Exists(Application.StartupPath + "\\Search Control.exe");
-                    if (mFileExists)
+                    if (File.Exists(Application.StartupPath + "\\Search Control.exe"))
                     {
                         var p = new Process();
                         p.StartInfo.FileName = Application.StartupPath + "\\Search Control.exe";

@@ -13,7 +13,7 @@ namespace Synerex
     {
         static bool isruningmonitor = false;
         static bool isrunningalive = false;
-        static KeepAlive k = new KeepAlive();
+        static KeepAlive keepAlive = new KeepAlive();
 
         static void Main(string[] args)
         {
@@ -25,12 +25,11 @@ namespace Synerex
             }
 
             Process[] pros = Process.GetProcessesByName("Synerex");
-            int c = pros.Length;
             // The process count includes this process, so the keep-alive starts only when no other
             // "Synerex" instance is running.
-            if (c < 2)
+            if (pros.Length < 2)
             {
-                k.start();
+                keepAlive.start();
                 while (true)
                 {
                     Thread.Sleep(10);
