@@ -28,7 +28,7 @@ namespace Wesecoui
             }
 
         }
-        private bool newi = false;
+        private bool isNewUser = false;
 
         private void btnadd_Click(object sender, RoutedEventArgs e)
         {
@@ -112,7 +112,7 @@ namespace Wesecoui
         {
             try
             {
-                newi = false;
+                isNewUser = false;
                 if (lst.SelectedItems.Count > 0)
                 {
                     Users us = (Users)lst.SelectedItem;
@@ -137,9 +137,9 @@ namespace Wesecoui
                 Encription.AES ae = new Encription.AES();
                 var rtb = new System.Windows.Forms.RichTextBox();
                 string str = "";
-                foreach (var user in lst.Items)
+                foreach (Users user in lst.Items)
                 {
-                    str = ((Users)user).UserName + '|' + ((Users)user).Password + '|' + ((Users)user).RemainingTime + '|' + ((Users)user).AllowedTime;
+                    str = user.UserName + '|' + user.Password + '|' + user.RemainingTime + '|' + user.AllowedTime;
                     rtb.AppendText(ae.Encrypt(str, "ENCRYPTION_KEY_PLACEHOLDER", 256) + "\n");
                 }
                 rtb.SaveFile(System.IO.Directory.GetCurrentDirectory() + @"\Wesecol", System.Windows.Forms.RichTextBoxStreamType.PlainText);
@@ -170,7 +170,7 @@ namespace Wesecoui
         {
             try
             {
-                newi = true;
+                isNewUser = true;
                 txtuser.Text = "";
                 txtpass.Text = "";
                 txthr.Text = "00";
